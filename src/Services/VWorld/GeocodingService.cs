@@ -66,7 +66,7 @@ namespace Cynorex.Core.Services.VWorld
 
         private static string GetBaseUrl()
         {
-            return "https://api.vworld.kr";
+            return Environment.GetEnvironmentVariable("VWORLD_BASE_URL") ?? "https://api.vworld.kr";
         }
     }
 }

@@ -202,25 +202,23 @@ namespace Cynorex.Core.VWorldStub
             }
 
             var all = matched.ToList();
-            var returned = all.Take(maxFeatures).Select(f =>
-            {
-                var feature = f.DeepClone().AsObject();
-                feature["bbox"] = new JsonArray(Extent(f).Select(v => (JsonNode)v).ToArray());
-                return feature;
-            }).ToList();
-
+            var returned = all.Take(maxFeatures).Select(f => (Feature: f, Extent: Extent(f))).ToList();
             var collection = new JsonObject
             {
                 ["type"] = "FeatureCollection",
-                ["features"] = new JsonArray(returned.ToArray<JsonNode>()),
+                ["features"] = new JsonArray(returned.Select(r =>
+                {
+                    var feature = r.Feature.DeepClone().AsObject();
+                    feature["bbox"] = new JsonArray(r.Extent.Select(v => (JsonNode)v).ToArray());
+                    return (JsonNode)feature;
+                }).ToArray()),
                 ["totalFeatures"] = all.Count,
                 ["numberMatched"] = all.Count,
                 ["numberReturned"] = returned.Count
             };
             if (returned.Count > 0)
             {
-                var extents = returned.Select(f => f["bbox"]!.AsArray().Select(v => (double)v!).ToArray()).ToList();
-                collection["bbox"] = new JsonArray(extents.Min(e => e[0]), extents.Min(e => e[1]), extents.Max(e => e[2]), extents.Max(e => e[3]));
+                collection["bbox"] = new JsonArray(returned.Min(r => r.Extent[0]), returned.Min(r => r.Extent[1]), returned.Max(r => r.Extent[2]), returned.Max(r => r.Extent[3]));
             }
             return Results.Text(collection.ToJsonString(Output), "application/json");
         }

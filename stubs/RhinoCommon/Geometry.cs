@@ -18,11 +18,6 @@ namespace Rhino.Geometry
         public double Y { get; set; }
 
         public double Z { get; set; }
-
-        public override string ToString()
-        {
-            return $"{X},{Y},{Z}";
-        }
     }
 
     public struct BoundingBox

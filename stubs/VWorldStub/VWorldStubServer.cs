@@ -220,7 +220,7 @@ namespace Cynorex.Core.VWorldStub
             {
                 collection["bbox"] = new JsonArray(returned.Min(r => r.Extent[0]), returned.Min(r => r.Extent[1]), returned.Max(r => r.Extent[2]), returned.Max(r => r.Extent[3]));
             }
-            return Results.Text(collection.ToJsonString(Output), "application/json");
+            return Json(collection);
         }
 
         // minX,minY,maxX,maxY of a MultiPolygon feature.
@@ -246,7 +246,7 @@ namespace Cynorex.Core.VWorldStub
 
         private static IResult Ok(JsonObject response)
         {
-            return Results.Text(new JsonObject { ["response"] = response }.ToJsonString(Output), "application/json");
+            return Json(new JsonObject { ["response"] = response });
         }
 
         private static IResult NotFound()
@@ -256,8 +256,12 @@ namespace Cynorex.Core.VWorldStub
 
         private static IResult Error(string message)
         {
-            var error = new JsonObject { ["status"] = "ERROR", ["message"] = message };
-            return Results.Text(error.ToJsonString(Output), "application/json", statusCode: 400);
+            return Json(new JsonObject { ["status"] = "ERROR", ["message"] = message }, 400);
+        }
+
+        private static IResult Json(JsonNode body, int statusCode = 200)
+        {
+            return Results.Text(body.ToJsonString(Output), "application/json", statusCode: statusCode);
         }
 
         // The XML answer that exceptions=text/xml asks for.

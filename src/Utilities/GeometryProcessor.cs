@@ -1,5 +1,6 @@
 using Rhino.Collections;
 using Rhino.Geometry;
+using System.Globalization;
 
 namespace Cynorex.Core.Utilities
 {
@@ -16,16 +17,16 @@ namespace Cynorex.Core.Utilities
         // calculate bounding box
         public static string GetBoundingBox(Point3d center, double range)
         {
-            return $"{center.X - range},{center.Y - range},{center.X + range},{center.Y + range}";
+            return FormattableString.Invariant($"{center.X - range},{center.Y - range},{center.X + range},{center.Y + range}");
         }
 
         // parse bounding box to generate 3d bounding box
         public static BoundingBox ParseBoundingBox(string bboxString)
         {
-            // Uses the current culture's double.Parse, so the string must use the same decimal
-            // separator it was formatted with; fewer than four values throws.
+            // Reads invariant-culture numbers, as GetBoundingBox writes them; fewer than four
+            // values throws.
             var coords = bboxString.Split(',')
-                                   .Select(double.Parse)
+                                   .Select(c => double.Parse(c, CultureInfo.InvariantCulture))
                                    .ToArray();
             return new BoundingBox(new Point3d(coords[0], coords[1], 0),
                                    new Point3d(coords[2], coords[3], 0));

@@ -2,6 +2,7 @@ using Cynorex.Core.Utilities;
 using Rhino;
 using Rhino.Geometry;
 using System.Drawing;
+using System.Globalization;
 
 namespace Cynorex.Core.Tests
 {
@@ -33,6 +34,21 @@ namespace Cynorex.Core.Tests
             Assert.Equal(37.35, bbox.Min.Y, 9);
             Assert.Equal(126.75, bbox.Max.X, 9);
             Assert.Equal(37.85, bbox.Max.Y, 9);
+
+            // A decimal comma must not split the numbers of the work area.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("", false) { NumberFormat = { NumberDecimalSeparator = "," } };
+            try
+            {
+                var workArea = GeometryProcessor.GetBoundingBox(new Point3d(126.5, 37.5, 0), 0.25);
+                var parsed = GeometryProcessor.ParseBoundingBox(workArea);
+                Assert.Equal("126.25,37.25,126.75,37.75", workArea);
+                Assert.Equal((126.25, 37.25, 126.75, 37.75), (parsed.Min.X, parsed.Min.Y, parsed.Max.X, parsed.Max.Y));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

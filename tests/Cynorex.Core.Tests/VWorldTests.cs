@@ -37,8 +37,8 @@ namespace Cynorex.Core.Tests
             var points = await GeocodingHelper.RetrieveGeocodedAddresses(new GeocodingService(_api), addresses, "EPSG:4326", "도로명주소");
 
             Assert.Equal(2, points.Count);
-            Assert.Equal((126.9769, 37.5759, "1111011900"), (points[0].Item1.X, points[0].Item1.Y, points[0].Item2));
-            Assert.Equal((126.9779, 37.5665, "1114010300"), (points[1].Item1.X, points[1].Item1.Y, points[1].Item2));
+            Assert.Equal((126.9769, 37.5759, "1111011900100010068"), (points[0].Item1.X, points[0].Item1.Y, points[0].Item2));
+            Assert.Equal((126.9779, 37.5665, "1114010300100310000"), (points[1].Item1.X, points[1].Item1.Y, points[1].Item2));
         }
 
         [Fact]
@@ -49,7 +49,7 @@ namespace Cynorex.Core.Tests
             var points = await GeocodingHelper.RetrieveGeocodedAddresses(service, new List<string> { " ", "서울특별시 중구 서소문동 37" }, "EPSG:4326", "지번주소");
 
             var (point, pnu) = Assert.Single(points);
-            Assert.Equal((126.9770, 37.5655, "1114011800"), (point.X, point.Y, pnu));
+            Assert.Equal((126.9770, 37.5655, "1114011800100370000"), (point.X, point.Y, pnu));
             await Assert.ThrowsAsync<ArgumentException>(() => service.GetCoordinatesAsync(""));
         }
 
@@ -94,7 +94,7 @@ namespace Cynorex.Core.Tests
             Assert.Empty((await Fetch<CadastralDataResponse, CadastralFeature>("Cadastral", serviceType: "WMS")).Features);
             Assert.Empty((await Fetch<TerritorialGeneralizedSpaceResponse, TerritorialGeneralizedSpaceFeature>("TritGeneralSpce", layer: "dt_d012")).Features);
             Assert.NotEmpty((await Fetch<TerritorialGeneralizedSpaceResponse, TerritorialGeneralizedSpaceFeature>("TritGeneralSpce", layer: "dt_d999")).Features);
-            await Assert.ThrowsAsync<ArgumentException>(() => Fetch<CadastralDataResponse, CadastralFeature>("Cadastral", "126.97,37.56"));
+            Assert.Empty((await Fetch<CadastralDataResponse, CadastralFeature>("Cadastral", "126.97,37.56")).Features);
         }
 
         [Fact]

@@ -44,13 +44,20 @@ namespace Cynorex.Core.Services.VWorld
         private string GeneratePNU(GeocodingStructure structure)
         {
             // Prefers Level4LC, then Level4AC, and returns "UNKNOWN" when both are null or the
-            // structure is missing.
-            return structure?.Level4LC ?? structure?.Level4AC ?? "UNKNOWN";
+            // structure is missing. The lot number in Level5 ("31", "1-68", "산 12-3") completes
+            // the 19-digit PNU: the code, 2 for a mountain (산) lot or else 1, then the main and
+            // sub numbers in four digits each; with no lot number the code alone is returned.
+            var code = structure?.Level4LC ?? structure?.Level4AC;
+            if (code == null || string.IsNullOrWhiteSpace(structure!.Level5))
+                return code ?? "UNKNOWN";
+            var lot = structure.Level5.Trim();
+            var numbers = lot.TrimStart('산', ' ').Split('-');
+            return $"{code}{(lot.StartsWith('산') ? 2 : 1)}{numbers[0].PadLeft(4, '0')}{(numbers.Length > 1 ? numbers[1] : "").PadLeft(4, '0')}";
         }
 
         private async Task<string> GetPNUFromCoordinates(double longitude, double latitude, string coordinateSystem)
         {
-            var query = $"service=address&request=getAddress&version=2.0&crs={coordinateSystem}&point={longitude},{latitude}&type=PARCEL";
+            var query = FormattableString.Invariant($"service=address&request=getAddress&version=2.0&crs={coordinateSystem}&point={longitude},{latitude}&type=PARCEL");
 
             var response = await _apiService.CallApiAsync<ReverseGeocodingResponse>(GetBaseUrl(), "req/address", query);
 

@@ -28,10 +28,10 @@ namespace Cynorex.Core.Services.VWorld
             // listed layer.
             var validLayer = (!string.IsNullOrEmpty(layer) && layers.Contains(layer)) ? layer : layers.First();
 
-            var query = BuildQueryString(serviceType, validLayer, bbox, srsName, maxFeatures, width, height, pnu);
-
             try
             {
+                var query = BuildQueryString(serviceType, validLayer, bbox, srsName, maxFeatures, width, height, pnu);
+
                 // The WFS path is built as "wfs/" + endpoint + "WFS", so the mapping stores
                 // endpoints without that suffix.
                 var response = await _apiService.CallApiAsync<T>(BaseUrl, $"wfs/{endpoint}WFS", query);

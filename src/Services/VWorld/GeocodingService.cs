@@ -71,7 +71,8 @@ namespace Cynorex.Core.Services.VWorld
             return response?.Response?.Status == "OK" && response.Response.Result?.Point != null;
         }
 
-        private static string GetBaseUrl()
+        // VWORLD_BASE_URL, else the public server; SpatialDataService builds on it too.
+        internal static string GetBaseUrl()
         {
             return Environment.GetEnvironmentVariable("VWORLD_BASE_URL") ?? "https://api.vworld.kr";
         }

@@ -5,7 +5,7 @@ namespace Cynorex.Core.Services.VWorld
     public class SpatialDataService
     {
         private readonly VWorldApiService _apiService;
-        private static string BaseUrl => (Environment.GetEnvironmentVariable("VWORLD_BASE_URL") ?? "https://api.vworld.kr") + "/ned"; // API base URL
+        private static string BaseUrl => GeocodingService.GetBaseUrl() + "/ned"; // API base URL
 
         public SpatialDataService(VWorldApiService apiService)
         {

@@ -8,8 +8,6 @@ namespace Cynorex.Core.Utilities
     {
         public static async Task<List<(Point3d, string)>> RetrieveGeocodedAddresses(GeocodingService geocodingService, List<string> addresses, string srsName, string addressType)
         {
-            var points = new List<(Point3d, string)>();
-
             var geocodingTasks = addresses.Select(async (address) =>
             {
                 try
@@ -32,9 +30,7 @@ namespace Cynorex.Core.Utilities
             var results = await Task.WhenAll(geocodingTasks);
             // Drops failed lookups and also successful ones whose PNU resolved to "UNKNOWN", so
             // the output can be shorter than the input.
-            points.AddRange(results.Where(r => r.Item2 != "UNKNOWN"));
-
-            return points;
+            return results.Where(r => r.Item2 != "UNKNOWN").ToList();
         }
     }
 }

@@ -31,18 +31,12 @@ namespace Cynorex.Core.Services.VWorld
         /// </summary>
         public async Task<T> CallApiAsync<T>(string baseUrl, string endpoint, string query)
         {
-            string url = BuildUrl(baseUrl, endpoint, query);
-
-            return await ExecuteRequestAsync<T>(url, HttpMethod.Get);
+            return await ExecuteRequestAsync<T>(BuildUrl(baseUrl, endpoint, query), HttpMethod.Get);
         }
 
         public async Task<T> CallApiPostAsync<T>(string baseUrl, string endpoint, string query, object body)
         {
-            string url = BuildUrl(baseUrl, endpoint, query);
-
-            string jsonBody = JsonConvert.SerializeObject(body);
-
-            return await ExecuteRequestAsync<T>(url, HttpMethod.Post, jsonBody);
+            return await ExecuteRequestAsync<T>(BuildUrl(baseUrl, endpoint, query), HttpMethod.Post, JsonConvert.SerializeObject(body));
         }
 
         /// <summary>

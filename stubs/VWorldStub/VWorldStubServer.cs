@@ -181,10 +181,10 @@ namespace Cynorex.Core.VWorldStub
                 return ServiceException("InvalidParameterValue", $"Unsupported srsName: {srsName}");
 
             var maxFeatures = int.TryParse(parameters.GetValueOrDefault("maxFeatures"), out var max) ? max : 1000;
-            var matched = features.Select(f => f!);
+            var matched = features.Select(f => (Feature: f!, Extent: Extent(f!)));
             if (parameters.TryGetValue("pnu", out var pnu))
             {
-                matched = matched.Where(f => ((string?)f["properties"]!["pnu"])?.StartsWith(pnu) == true);
+                matched = matched.Where(m => ((string?)m.Feature["properties"]!["pnu"])?.StartsWith(pnu) == true);
             }
             else if (parameters.TryGetValue("bbox", out var bbox))
             {
@@ -194,15 +194,11 @@ namespace Cynorex.Core.VWorldStub
                     return ServiceException("InvalidParameterValue", $"Invalid bbox: {bbox}");
 
                 // WFS 1.1.0 gives EPSG:4326 latitude first: minLat,minLon,maxLat,maxLon.
-                matched = matched.Where(f =>
-                {
-                    var extent = Extent(f);
-                    return extent[0] <= numbers[3] && extent[2] >= numbers[1] && extent[1] <= numbers[2] && extent[3] >= numbers[0];
-                });
+                matched = matched.Where(m => m.Extent[0] <= numbers[3] && m.Extent[2] >= numbers[1] && m.Extent[1] <= numbers[2] && m.Extent[3] >= numbers[0]);
             }
 
             var all = matched.ToList();
-            var returned = all.Take(maxFeatures).Select(f => (Feature: f, Extent: Extent(f))).ToList();
+            var returned = all.Take(maxFeatures).ToList();
             var collection = new JsonObject
             {
                 ["type"] = "FeatureCollection",
